@@ -1,0 +1,7 @@
+/// <summary>
+/// Has no fields or methods; any use relies only on its type.
+/// </summary>
+public class GameEvent
+{
+
+}
