@@ -1,0 +1,8 @@
+// Stands in for the Unity engine: a component that can be enabled and disabled.
+namespace UnityEngine
+{
+    public class Behaviour : Component
+    {
+        public bool enabled = true;
+    }
+}

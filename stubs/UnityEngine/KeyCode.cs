@@ -1,0 +1,5 @@
+// Stands in for the Unity engine: key names.
+namespace UnityEngine
+{
+    public enum KeyCode { A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z, Space, Escape }
+}

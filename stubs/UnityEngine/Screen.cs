@@ -1,0 +1,9 @@
+// Stands in for the Unity engine: a fixed screen size in pixels.
+namespace UnityEngine
+{
+    public static class Screen
+    {
+        public static int width { get { return 1280; } }
+        public static int height { get { return 720; } }
+    }
+}

@@ -1,0 +1,7 @@
+// Stands in for the Unity engine: an image asset, named and not decoded.
+namespace UnityEngine
+{
+    public class Sprite : Object
+    {
+    }
+}

@@ -1,0 +1,8 @@
+// Stands in for the Unity engine: a UI image.
+namespace UnityEngine.UI
+{
+    public class Image : Graphic
+    {
+        public Sprite sprite;
+    }
+}

@@ -1,0 +1,7 @@
+// Stands in for the Unity engine: a UI texture.
+namespace UnityEngine.UI
+{
+    public class RawImage : Graphic
+    {
+    }
+}

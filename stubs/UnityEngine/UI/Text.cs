@@ -1,0 +1,9 @@
+// Stands in for the Unity engine: a UI text.
+namespace UnityEngine.UI
+{
+    public class Text : Graphic
+    {
+        public string text = "";
+        public int fontSize = 14;
+    }
+}
