@@ -51,6 +51,7 @@ namespace UnityEngine
 
         public T GetComponent<T>() { return components.OfType<T>().FirstOrDefault(); }
         public T[] GetComponents<T>() { return components.OfType<T>().ToArray(); }
+        public T[] GetComponentsInChildren<T>() { return Tree().SelectMany(go => go.components.OfType<T>()).ToArray(); }
 
         internal IEnumerable<GameObject> Tree()
         {
