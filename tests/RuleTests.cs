@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Xml;
 using UnityEngine;
 using Xunit;
 using static TestScene;
@@ -19,6 +20,16 @@ public class RuleTests {
             LogicalPosition next = LogicalPosition.NextLogicalPosition(lp, d);
             Assert.Equal((x, z), (next.x, next.z));
         }
+    }
+
+    [Fact]
+    public void ItemDataLeavesOptionalFieldsUnset() {
+        XmlDocument doc = new XmlDocument();
+        doc.LoadXml("<Item Type='TROPHY' Resource='maybe'><Name>T</Name><InternalName>T</InternalName><Description>D</Description>"
+            + "<PlaceAsGround>yes</PlaceAsGround><PlaceAsSurface>True</PlaceAsSurface></Item>");
+        ItemData item = new ItemData(doc.DocumentElement);
+        Assert.Equal((WorldBlockType.NONE, WorldBlockType.NONE), (item.PlaceAs, item.PlaceOnOnly));
+        Assert.Equal((false, false, true), (item.Resource, item.PlaceAsGround, item.PlaceAsSurface));
     }
 
     [Fact]
