@@ -36,9 +36,9 @@ public class TestScene {
     // Grants one item for each cell, selects it and clicks each cell ("X Z").
     public string Place(ItemType t, params string[] cells) {
         Player.GrantItem(null, t, cells.Length);
-        Do("wait 0.02", "select " + t);
-        foreach (string cell in cells) Do("click " + cell);
-        return Session.Screen();
+        string screen = Do("wait 0.02", "select " + t);
+        foreach (string cell in cells) screen = Do("click " + cell);
+        return screen;
     }
 
     public static WorldBlock Ground(int x, int z) { return WorldState.GetInstance().BlockAt(x - WorldState.xOffset, z - WorldState.zOffset); }
