@@ -32,9 +32,7 @@ public class Recipe {
 		Result = (ItemType)System.Enum.Parse(typeof(ItemType), node.Attributes["ItemType"].Value);
 		Context = node["Context"].InnerText;
 		QuestUnlockState = int.Parse(node["QuestUnlockState"].InnerText);
-		// float.Parse uses the current culture, so decimal separators in the XML depend on the
-		// machine locale.
-		CraftingTime = float.Parse(node["CraftingTime"].InnerText);
+		CraftingTime = float.Parse(node["CraftingTime"].InnerText, System.Globalization.CultureInfo.InvariantCulture);
 
 		XmlNode reagentsNode = node["Reagents"];
 		XmlNodeList xnl = reagentsNode.SelectNodes("Reagent");

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Linq;
 using System.Xml;
 using UnityEngine;
@@ -30,6 +31,20 @@ public class RuleTests {
         ItemData item = new ItemData(doc.DocumentElement);
         Assert.Equal((WorldBlockType.NONE, WorldBlockType.NONE), (item.PlaceAs, item.PlaceOnOnly));
         Assert.Equal((false, false, true), (item.Resource, item.PlaceAsGround, item.PlaceAsSurface));
+    }
+
+    [Fact]
+    public void RecipeCraftingTimeReadsADotUnderACommaLocale() {
+        XmlDocument doc = new XmlDocument();
+        doc.LoadXml("<Recipe ItemType='PANDA'><Context>None</Context><QuestUnlockState>0</QuestUnlockState>"
+            + "<CraftingTime>1.5</CraftingTime><Reagents/></Recipe>");
+        CultureInfo comma = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+        comma.NumberFormat.NumberDecimalSeparator = ",";
+        comma.NumberFormat.NumberGroupSeparator = ".";
+        CultureInfo before = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = comma;
+        try { Assert.Equal(1.5f, new Recipe(doc.DocumentElement).CraftingTime); }
+        finally { CultureInfo.CurrentCulture = before; }
     }
 
     [Fact]
