@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -36,9 +37,7 @@ public class TestScene {
     // Grants one item for each cell, selects it and clicks each cell ("X Z").
     public string Place(ItemType t, params string[] cells) {
         Player.GrantItem(null, t, cells.Length);
-        string screen = Do("wait 0.02", "select " + t);
-        foreach (string cell in cells) screen = Do("click " + cell);
-        return screen;
+        return Do(new[] { "wait 0.02", "select " + t }.Concat(cells.Select(cell => "click " + cell)).ToArray());
     }
 
     public static WorldBlock Ground(int x, int z) { return WorldState.GetInstance().BlockAt(x - WorldState.xOffset, z - WorldState.zOffset); }
