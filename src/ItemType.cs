@@ -17,19 +17,3 @@ public enum ItemType {
     TROPHY,
     MAGICALPOOL
 };
-
-public enum Command {
-    IDLE,
-    PLACEBLOCK,
-    SHOVELBLOCK,
-}
-
-/// <summary>
-/// Declaration order is not used by NextLogicalPosition, which matches by name.
-/// </summary>
-public enum Direction {
-    North,
-    East,
-    South,
-    West,
-}

@@ -1,0 +1,5 @@
+public enum Command {
+    IDLE,
+    PLACEBLOCK,
+    SHOVELBLOCK,
+}
