@@ -25,7 +25,7 @@ public class CraftingProgressBar : MonoBehaviour {
 	void Update () {
         if (Crafter != null) {
             // Starting is held for a full frame, so this reset runs once per craft.
-            if (Crafter.state == global::Crafter.CraftState.Starting) {
+            if (Crafter.state == Crafter.CraftState.Starting) {
                 Background.SetActive(true);
                 FillArea.SetActive(true);
                 RecipeName.SetActive(true);
@@ -33,12 +33,12 @@ public class CraftingProgressBar : MonoBehaviour {
                 GetComponent<Slider>().maxValue = Crafter.ActiveRecipe.CraftingTime;
                 GetComponent<Slider>().value = 0.0f;
             }
-            else if (Crafter.state == global::Crafter.CraftState.Crafting) {
+            else if (Crafter.state == Crafter.CraftState.Crafting) {
                 // Shows elapsed time. Example: a 5-second recipe with 2 seconds remaining fills to
                 // 3.
                 GetComponent<Slider>().value = Crafter.ActiveRecipe.CraftingTime - Crafter.TimeRemaining;
             }
-            else if (Crafter.state == global::Crafter.CraftState.Finished) {
+            else if (Crafter.state == Crafter.CraftState.Finished) {
                 // Finished lasts a frame before Idle, so the bar hides between queued crafts.
                 Background.SetActive(false);
                 FillArea.SetActive(false);

@@ -36,7 +36,7 @@ public class MagicalPoolProcessor : MonoBehaviour {
 						// effect plays once grown.
 						if(b.Growth < 1f){
 							b.Growth += GrowthPercentagePerUpdate;
-							GameObject go = Instantiate(GrowthFX, b.gameObject.transform.position, Quaternion.identity) as GameObject;
+							GameObject go = Instantiate(GrowthFX, b.gameObject.transform.position, Quaternion.identity);
 							go.transform.position += new Vector3(0, 1, 0);
 							// The effect object is removed after five seconds.
 							DestroyObject(go, 5f);

@@ -11,7 +11,7 @@ public class PandaProcessor : MonoBehaviour {
 	static readonly Color NomColor = new Color(0.5f, 0.85f, 0.7f);
 
 	void Update() {
-		IEnumerable pandas = FindObjectsOfType<Panda>() as IEnumerable;
+		IEnumerable pandas = FindObjectsOfType<Panda>();
 		foreach(Panda p in pandas) {
 			// Rotatable is fetched without a guard, so every Panda also needs a Rotatable
 			// component.

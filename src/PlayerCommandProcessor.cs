@@ -9,7 +9,7 @@ public class PlayerCommandProcessor : MonoBehaviour {
 	public AudioSource blockPlace = null;
 
 	void Update() {
-		IEnumerable players = FindObjectsOfType<PlayerState>() as IEnumerable;
+		IEnumerable players = FindObjectsOfType<PlayerState>();
 		foreach(PlayerState ps in players) {
 			if(ps.commandList.Count > 0) {
 				InputCommand ic = ps.commandList[0];
@@ -119,7 +119,7 @@ public class PlayerCommandProcessor : MonoBehaviour {
 				) {
 
 				GameObject prefab = WorldBlockDatabase.GetWorldBlockDataForBlock(blockType).Prefab;
-				GameObject newBlock = Instantiate(prefab, WorldState.GetInstance().WorldPositionFromLogicalPosition(lp), Quaternion.identity) as GameObject;
+				GameObject newBlock = Instantiate(prefab, WorldState.GetInstance().WorldPositionFromLogicalPosition(lp), Quaternion.identity);
 
 				WorldState.GetInstance().RegisterBlock(lp, newBlock.GetComponent<WorldBlock>()); 
 

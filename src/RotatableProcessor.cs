@@ -4,7 +4,7 @@ using System.Collections;
 public class RotatableProcessor : MonoBehaviour {
 
 	void Update() {
-		IEnumerable rotables = FindObjectsOfType<Rotatable>() as IEnumerable;
+		IEnumerable rotables = FindObjectsOfType<Rotatable>();
 		foreach(Rotatable r in rotables) {
 			if(r.RotateRequested) {
 				RotateObject(r);

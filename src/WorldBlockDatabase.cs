@@ -13,7 +13,7 @@ public class WorldBlockDatabase : MonoBehaviour {
         // Recreated on every Awake, so a second instance replaces the table.
         dictionary = new Dictionary<WorldBlockType, WorldBlockData>();
 
-        TextAsset textAsset = (TextAsset)Resources.Load<TextAsset>("Xml/WorldBlocks");
+        TextAsset textAsset = Resources.Load<TextAsset>("Xml/WorldBlocks");
         if (textAsset == null)
         {
             Debug.Log("Failed to load WorldBlockDatabase Data XML file!");

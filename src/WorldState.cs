@@ -94,9 +94,9 @@ public class WorldState {
         var v = new Vector3();
         // Inverse of the LogicalPosition(Vector3) conversion, so logical (50, 50) returns world
         // (0, 0, 0).
-        v.x = (float)(lp.x + WorldState.xOffset);
+        v.x = lp.x + WorldState.xOffset;
         v.y = 0;
-        v.z = (float)(lp.z + WorldState.zOffset);
+        v.z = lp.z + WorldState.zOffset;
         return v;
     }
 
