@@ -79,9 +79,8 @@ public class PlayerCommandProcessor : MonoBehaviour {
 						WorldState.GetInstance().DestroySurfaceAt(blockPos);
 					}
 					else {
-						WorldBlock existingBlock1 = WorldState.GetInstance().BlockAt(blockPos);
-						if(existingBlock1 != null) {
-							ps.GrantItem(existingBlock1.gameObject, WorldBlockDatabase.GetWorldBlockDataForBlock(existingBlock1.blockType).breaksInto, 1);
+						if(existingBlock != null) {
+							ps.GrantItem(existingBlock.gameObject, WorldBlockDatabase.GetWorldBlockDataForBlock(existingBlock.blockType).breaksInto, 1);
 							WorldState.GetInstance().DestroyBlockAt(blockPos);
 						}
 					}

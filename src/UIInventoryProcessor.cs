@@ -24,8 +24,6 @@ public class UIInventoryProcessor : MonoBehaviour {
     
 	// Update is called once per frame
 	void Update () {
-        int count = inventoryParent.transform.childCount;
-
         var ps = UnityEngine.Object.FindObjectOfType<PlayerState>();
 
         var inventory = ps.GetFullInventory();

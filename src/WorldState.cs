@@ -101,8 +101,7 @@ public class WorldState {
     }
 
     public LogicalPosition LogicalPositionFromWorldPosition(Vector3 pos) {
-        var lp = new LogicalPosition(pos);
-        return lp;
+        return new LogicalPosition(pos);
     }
     
     public void RegisterBlock(LogicalPosition pos, WorldBlock block)
@@ -156,8 +155,7 @@ public class WorldState {
 
     public WorldBlock BlockAtWorldPosition(Vector3 position)
     {
-        var block = this.BlockAt(new LogicalPosition(position));
-        return block;
+        return this.BlockAt(new LogicalPosition(position));
     }
 
     public void RegisterSurface(LogicalPosition pos, WorldBlock block)
