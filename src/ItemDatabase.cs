@@ -13,14 +13,14 @@ public class ItemDatabase : MonoBehaviour {
 	void Awake() {
 		dictionary = new Dictionary<ItemType, ItemData>();
 
-		TextAsset charData = Resources.Load<TextAsset>("Xml/Items");
-		if(charData == null) {
+		TextAsset textAsset = Resources.Load<TextAsset>("Xml/Items");
+		if(textAsset == null) {
 			Debug.Log("Failed to load Items Data XML file!");
 			return;
 		}
 
 		XmlDocument doc = new XmlDocument();
-		doc.LoadXml(charData.text);
+		doc.LoadXml(textAsset.text);
 
 		XmlNode world = doc["Items"];
 		foreach(XmlNode node in world) {

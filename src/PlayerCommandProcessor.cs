@@ -107,8 +107,8 @@ public class PlayerCommandProcessor : MonoBehaviour {
 	/// skipped.
 	/// </summary>
 	void PlaceWorldBlock(PlayerState ps, LogicalPosition lp, WorldBlockType blockType, bool skipNeighborCheck = false) {
-		WorldBlock existingBlock1 = WorldState.GetInstance().BlockAt(lp);
-		if(existingBlock1 == null) {
+		WorldBlock existingBlock = WorldState.GetInstance().BlockAt(lp);
+		if(existingBlock == null) {
 
 			if(skipNeighborCheck ||
 				WorldState.GetInstance().BlockAt(lp.x-1, lp.z) != null ||

@@ -55,14 +55,14 @@ public class RecipeDatabase : MonoBehaviour {
 	void Awake() {
 		dictionary = new Dictionary<ItemType, Recipe>();
 
-		TextAsset charData = Resources.Load<TextAsset>("Xml/CraftingRecipes");
-		if(charData == null) {
+		TextAsset textAsset = Resources.Load<TextAsset>("Xml/CraftingRecipes");
+		if(textAsset == null) {
 			Debug.Log("Failed to load CraftingRecipes Data XML file!");
 			return;
 		}
 
 		XmlDocument doc = new XmlDocument();
-		doc.LoadXml(charData.text);
+		doc.LoadXml(textAsset.text);
 
 		XmlNode recipes = doc["Recipes"];
 		foreach(XmlNode node in recipes) {
@@ -83,13 +83,13 @@ public class RecipeDatabase : MonoBehaviour {
 	/// Returns a fresh list each call; an unknown context gives an empty list.
 	/// </summary>
 	public static IEnumerable<Recipe> GetAllRecipesForContext(string context) {
-		List<Recipe> szn = new List<Recipe>();
+		List<Recipe> recipes = new List<Recipe>();
 		foreach(Recipe r in dictionary.Values) {
 			if(r.Context == context) {
-				szn.Add(r);
+				recipes.Add(r);
 			}
 		}
 
-		return szn;
+		return recipes;
 	}
 }

@@ -4,8 +4,8 @@ using System.Collections;
 public class RotatableProcessor : MonoBehaviour {
 
 	void Update() {
-		IEnumerable rotables = FindObjectsOfType<Rotatable>();
-		foreach(Rotatable r in rotables) {
+		IEnumerable rotatables = FindObjectsOfType<Rotatable>();
+		foreach(Rotatable r in rotatables) {
 			if(r.RotateRequested) {
 				RotateObject(r);
 				r.RotateRequested = false;

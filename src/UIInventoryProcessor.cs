@@ -58,8 +58,8 @@ public class UIInventoryProcessor : MonoBehaviour {
                     InventoryButtons.Add(slot.itemType, button);
                 }
 
-                var button2 = InventoryButtons[slot.itemType];
-                button2.transform.FindChild("Amount").GetComponent<Text>().text = slot.Count.ToString();
+                var inventoryButton = InventoryButtons[slot.itemType];
+                inventoryButton.transform.FindChild("Amount").GetComponent<Text>().text = slot.Count.ToString();
             }
         }
 
@@ -68,8 +68,8 @@ public class UIInventoryProcessor : MonoBehaviour {
         {
             // Assumes the selected slot holds a non-resource item; a resource type has no entry
             // here and the lookup throws.
-            var item2 = InventoryButtons[ps.GetCurrentlySelectedInventorySlot().itemType];
-            inventorySelectionFrame.transform.position = item2.transform.position;
+            var selectedButton = InventoryButtons[ps.GetCurrentlySelectedInventorySlot().itemType];
+            inventorySelectionFrame.transform.position = selectedButton.transform.position;
             inventorySelectionFrame.SetActive(true);
         }
         else

@@ -135,8 +135,8 @@ public class WorldState {
     {
         // Does not check or clear an existing surface block, which is overwritten in the array.
         GameObject prefab = WorldBlockDatabase.GetWorldBlockDataForBlock(wbt).Prefab;
-        var newbb = GameObject.Instantiate(prefab, WorldPositionFromLogicalPosition(lp), Quaternion.identity);
-        this.RegisterSurface(lp, newbb.GetComponent<WorldBlock>());
+        var newBlock = GameObject.Instantiate(prefab, WorldPositionFromLogicalPosition(lp), Quaternion.identity);
+        this.RegisterSurface(lp, newBlock.GetComponent<WorldBlock>());
         return true;
     }
 
@@ -177,17 +177,17 @@ public class WorldState {
     public void DestroySurfaceAt(LogicalPosition pos)
     {
         int index = pos.z * xSize + pos.x;
-        WorldBlock goie = surface[index];
+        WorldBlock block = surface[index];
         // Throws if the cell is empty; callers must check SurfaceAt first.
-        UnityEngine.Object.Destroy(goie.gameObject);
+        UnityEngine.Object.Destroy(block.gameObject);
         surface[index] = null;
     }
 
     public void DestroyBlockAt(LogicalPosition pos)
     {
         int index = pos.z * xSize + pos.x;
-        WorldBlock goie = blocks[index];
-        UnityEngine.Object.Destroy(goie.gameObject);
+        WorldBlock block = blocks[index];
+        UnityEngine.Object.Destroy(block.gameObject);
         blocks[index] = null;
     }
 }
