@@ -22,11 +22,11 @@ public class MagicalPoolProcessor : MonoBehaviour {
 				// Random.Range with ints excludes the maximum, so each offset is -1, 0 or 1,
 				// covering the 3x3 area including the pool's own cell.
 				int offsetX = Random.Range(-1, 2);
-				int offsetY = Random.Range(-1, 2);
+				int offsetZ = Random.Range(-1, 2);
 
 				LogicalPosition lp = m.GetComponent<WorldBlock>().logicalPosition;
 				lp.x += offsetX;
-				lp.z += offsetY;
+				lp.z += offsetZ;
 
 				WorldBlock o = WorldState.GetInstance().SurfaceAt(lp);
 				if(o != null) {
